@@ -681,7 +681,11 @@ public class BattleManager : ManagerBase<BattleManager>
         }
 
         player1InputManager.SetSausage();
-        player2InputManager.SetSausage();
+        if (GameMain.playMode == PlayMode.TUTORIAL) {
+            player2InputManager.SetTutorialLog();
+        } else {
+            player2InputManager.SetSausage();
+        }
 
         // Zero means nothing to restore. Otherwise the value is used once and then cleared.
         if (prevNpcHp != 0) {

@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using UnityEngine.SceneManagement;
 using UnityEngine.Purchasing.Extension;
-using SocialConnector;
 using UnityEngine.Purchasing;
 
 /// <summary>

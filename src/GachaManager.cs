@@ -415,8 +415,8 @@ public class GachaManager : ManagerBase<GachaManager> {
 		}
         if(!GameMain.isCreditRoll) {
             ManagerBase<PlayerData>.Instance.AddSausage(data.No);
-            GameMain.isCreditRoll = false;
         }
+        GameMain.isCreditRoll = false;
 		// Clears the fixed-reveal request so the next draw is random and paid.
 		GameMain.sausageGachaGetNo = -1;
 		rateLabel.gameObject.SetActive(true);

@@ -23,7 +23,7 @@ public class PlayerSelectManager : MonoBehaviour {
 		player1SelectView.transform.GetComponent<UICenterOnChild>().onCenter += UpdatePageController;
 		SetSausage(player1SelectView.transform);
 		//1Pモードの場合は2P側のviewを消す
-		if(GameMain.playMode == PlayInfo.PlayersMode.OnePlayer) {
+		if(GameMain.playMode == PlayMode.SINGLE_MODE) {
 			// In one-player mode the whole second-player panel is hidden and is not filled.
 			player2SelectView.transform.parent.gameObject.SetActive(false);
 		} else {
