@@ -79,13 +79,9 @@ namespace Host
                 {
                     Engine.Print("not tappable now: " + name);
                 }
-                else if (value == null)
-                {
-                    obj.SendMessage(message);
-                }
                 else
                 {
-                    obj.SendMessage(message, value);
+                    obj.SendMessage(message, value, SendMessageOptions.DontRequireReceiver);
                 }
             });
         }
@@ -103,6 +99,11 @@ namespace Host
             GameObject target = defender.Sausage != null
                 ? defender.Sausage.transform.FindChild(CommonConst.SAUSAGE_DATA_LIST[defenderNo].HitRigid).gameObject
                 : GameObject.Find("TutorialLog");
+            if (target == null || !target.activeInHierarchy)
+            {
+                Engine.Print("nothing to hit");
+                return;
+            }
             bone.GetComponent<Rigidbody>().velocity = attacker.TailRigid.velocity;
             Engine.Frame(() => bone.gameObject.SendMessage("OnCollisionEnter", new Collision(target, target.GetComponent<Rigidbody>())));
         }

@@ -30,7 +30,14 @@ namespace Host
             string line;
             while (!Engine.HasQuit && (line = Console.ReadLine()) != null)
             {
-                Commands.Run(line);
+                try
+                {
+                    Commands.Run(line);
+                }
+                catch (Exception e)
+                {
+                    Engine.Print("cannot do \"" + line + "\": " + e.Message);
+                }
             }
             return 0;
         }

@@ -54,7 +54,7 @@ namespace Host
             trailManager.trail = battle.trail.AddComponent<Trail>();
             battle.lapchon = Prefabs.Sausage(CommonConst.SAUSAGE_DATA_LIST[14]);
 
-            // Each player's input area is its HP-gauge frame, holding the gauges and labels.
+            // In the tutorial, player 2 is the log: hit, it plays "LogHit".
             Animation logHit = null;
             if (tutorial)
             {
@@ -65,13 +65,13 @@ namespace Host
                 logHit = log.AddComponent<Animation>();
                 logHit.AddClip("LogHit", 0.5f);
             }
-            PlayerInputManager[] inputs = new PlayerInputManager[2];
+            // Each player's input area is its HP-gauge frame, holding the gauges and labels.
             for (int i = 0; i < 2; i++)
             {
                 string name = "Player" + (i + 1);
                 Transform input = Make.Sprite(name + "Input", root, "life_01").transform;
                 input.gameObject.AddComponent<BoxCollider>();
-                PlayerInputManager manager = inputs[i] = input.gameObject.AddComponent<PlayerInputManager>();
+                PlayerInputManager manager = input.gameObject.AddComponent<PlayerInputManager>();
                 manager.player = hand;
                 manager.playerKind = i == 0 ? PlayerKind.PLAYER1 : PlayerKind.PLAYER2;
                 manager.playerPosition = new Vector3(i == 0 ? -1.5f : 1.5f, 0f, 0f);

@@ -44,9 +44,14 @@ namespace Host
             gacha.legendaryAura = Make.Obj("LegendaryAura", null, false);
             gacha.resultRain = Make.Obj("Rain", null, false);
             gacha.resultLightning = Make.Obj("Lightning", null, false);
-            GameObject meteor = Make.Obj("Meteor");
-            meteor.AddComponent<Rigidbody>();
-            Resources.Register("Host/Meteor", meteor);
+            // The meteor is instantiated and used as it is (never switched on), so it is an asset.
+            GameObject meteor = Resources.Load("Host/Meteor") as GameObject;
+            if (meteor == null)
+            {
+                meteor = Make.Obj("Meteor");
+                meteor.AddComponent<Rigidbody>();
+                Resources.Register("Host/Meteor", meteor);
+            }
             gacha.resultMeteor = Make.Obj("Meteors", null, false);
             MeteorController meteors = gacha.resultMeteor.AddComponent<MeteorController>();
             meteors.projectiles = new[] { meteor };

@@ -35,6 +35,10 @@ namespace UnityEngine
             playedBefore = Engine.framesEnded;
         }
 
-        public void Stop() { playing = false; }
+        public void Stop()
+        {
+            if (playing && loop) Engine.Print("Music stopped");
+            playing = false;
+        }
     }
 }

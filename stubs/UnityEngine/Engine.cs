@@ -337,7 +337,7 @@ namespace UnityEngine
             }
         }
 
-        internal static void Send(GameObject go, string name, object value, bool hasValue)
+        internal static void Send(GameObject go, string name, object value, bool hasValue, bool requireReceiver = true)
         {
             bool received = false;
             if (go.activeInHierarchy)
@@ -354,7 +354,7 @@ namespace UnityEngine
                     received = true;
                     Invoke(mb, pick, args);
                 }
-            if (!received) Debug.LogError("SendMessage " + name + " has no receiver!");
+            if (!received && requireReceiver) Debug.LogError("SendMessage " + name + " has no receiver!");
         }
 
         static bool Accepts(Type type, object value)

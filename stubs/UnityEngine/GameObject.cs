@@ -148,5 +148,8 @@ namespace UnityEngine
 
         public void SendMessage(string methodName) { Engine.Send(this, methodName, null, false); }
         public void SendMessage(string methodName, object value) { Engine.Send(this, methodName, value, true); }
+        public void SendMessage(string methodName, object value, SendMessageOptions options) { Engine.Send(this, methodName, value, value != null, options == SendMessageOptions.RequireReceiver); }
     }
+
+    public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
 }
