@@ -39,7 +39,6 @@ namespace UnityEngine
             if (wasActive != attached.ActiveInTree) Engine.ActivationChanged(attached);
         }
 
-        public int childCount { get { return children.Count; } }
         public Transform GetChild(int index) { return children[index]; }
         public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
 
