@@ -459,11 +459,11 @@ public class PlayerInputManager : MonoBehaviour
 		trail.SetActive( true );
 		trailManager = trail.GetComponent< TrailManager >( );
 		
-		// In story mode, player 1 keeps Hp from the previous win. Every other case starts at full
-		// MaxHp, even when the NPC's maxHp was scaled.
+		// In story mode, player 1 keeps Hp from the previous win. Every other case starts at its
+		// full maxHp, the NPC's scaled one included.
 		if( playerKind != PlayerKind.PLAYER1 || GameMain.playMode != PlayMode.STORY || ManagerBase< BattleManager >.Instance.WinCount == 0 )
 		{
-			hp = sausageData.MaxHp;
+			hp = maxHp;
 		}
 
 

@@ -63,6 +63,10 @@ namespace Tests
                 Assert.Equal(CommonConst.Rare.Legendary, CommonConst.SAUSAGE_DATA_LIST[GameMain.player2Sausage].Rare);
                 Assert.True(play.Printed("Music: Massacre at the Abyss (Battle)"));
                 Assert.True(Battle.bossReadyObj.activeSelf);
+                SausageData boss = CommonConst.SAUSAGE_DATA_LIST[GameMain.player2Sausage];
+                Assert.Equal(boss.MaxHp * boss.NpcHpRate, Battle.player2InputManager.MaxHp);
+                Assert.Equal(Battle.player2InputManager.MaxHp, Battle.player2InputManager.Hp);
+                Assert.Contains("Player2Input/Hp: [life_02]\n", play.Screen());
             }
         }
 
@@ -154,6 +158,9 @@ namespace Tests
                 Assert.Contains("scene: Title", play.Screen());
                 play.Restart();
                 Assert.Equal(1, ManagerBase<PlayerData>.Instance.MaxWinCount);
+                from = play.Out.Count;
+                play.Do("tap Leaderboard");
+                Assert.Contains("Leaderboard: best score 1", play.Out.Skip(from));
             }
         }
 

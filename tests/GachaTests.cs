@@ -139,7 +139,9 @@ namespace Tests
                 }
 
                 play.Do("tap Share", "wait 0.5");
-                Assert.True(play.Printed("Share: \"" + En("Sausage Name" + no) + " #sausagelegend"));
+                string shared = play.Out.Last(line => line.StartsWith("Share: "));
+                Assert.StartsWith("Share: \"" + En("Sausage Name" + no) + " ", shared);
+                Assert.Contains(CommonConst.ANDROID_STORE_URL, shared);
 
                 play.Do("tap Draw", "wait 8");
                 Assert.Equal(50, Data.Coin);
