@@ -24,7 +24,10 @@ namespace Host
                 case "tap": Touch(arg, "OnClick", null, true); break;
                 case "press": Touch(arg, "OnPress", true, false); break;
                 case "release": Touch(arg, "OnPress", false, false); break;
-                case "hit": Hit(int.Parse(arg)); break;
+                case "hit":
+                    int n = int.Parse(arg);
+                    Engine.Frame(() => Contact(n));
+                    break;
                 case "center": Center(arg); break;
                 case "key":
                     Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), arg, true));
@@ -88,7 +91,7 @@ namespace Host
 
         // Player n's hit bone touches the other fighter (or the tutorial log), moving with the
         // velocity that n's swing gave its tail bone.
-        static void Hit(int n)
+        public static void Contact(int n)
         {
             BattleManager battle = ManagerBase<BattleManager>.Instance;
             PlayerInputManager attacker = n == 1 ? battle.player1InputManager : battle.player2InputManager;
@@ -105,7 +108,7 @@ namespace Host
                 return;
             }
             bone.GetComponent<Rigidbody>().velocity = attacker.TailRigid.velocity;
-            Engine.Frame(() => bone.gameObject.SendMessage("OnCollisionEnter", new Collision(target, target.GetComponent<Rigidbody>())));
+            bone.gameObject.SendMessage("OnCollisionEnter", new Collision(target, target.GetComponent<Rigidbody>()));
         }
 
         static void Center(string name)

@@ -24,6 +24,29 @@ namespace Tests
             play.Do("press Player" + player + "Input", "wait " + seconds, "release Player" + player + "Input", "hit " + player);
         }
 
+        // Runs frames until the computer's next swing, whose contact the host delivers by itself;
+        // the swing after it is at least 2 s away.
+        static void AfterCpuSwing()
+        {
+            for (int i = 0; i < 300 && Battle.player2InputManager.state != PlayerInputManager.State.WAIT; i++)
+            {
+                Engine.Frame();
+            }
+            for (int i = 0; i < 600 && Battle.player2InputManager.state == PlayerInputManager.State.WAIT; i++)
+            {
+                Engine.Frame();
+            }
+        }
+
+        // Runs frames until the next fight has begun.
+        static void UntilPlay()
+        {
+            for (int i = 0; i < 900 && Battle.gameState != BattleManager.GameState.PLAY; i++)
+            {
+                Engine.Frame();
+            }
+        }
+
         [Fact]
         public void SinglePlayerHitsWinsAndChainsIntoTheBoss()
         {
@@ -36,6 +59,7 @@ namespace Tests
                 Assert.False(Battle.player2InputManager.GetComponent<BoxCollider>().enabled);
                 Assert.True(Battle.player2InputManager.GetComponent<NpcManager>().enabled);
 
+                AfterCpuSwing();
                 Swing(play, 1, 1.5f);
                 int reduced = cpu.SkillType == 4 && cpu.ConditionType == 4 ? 5 : 0;
                 Assert.Equal(cpu.MaxHp - 20 + reduced, Battle.player2InputManager.Hp);
@@ -45,10 +69,12 @@ namespace Tests
                 Assert.Contains(ManagerBase<EffectPoolManager>.Instance.HitEffect, effect => effect.activeSelf);
 
                 int coins = ManagerBase<PlayerData>.Instance.Coin;
-                play.Do("key E", "wait 1.1");
+                play.Do("key E");
+                AfterCpuSwing();
+                play.Do("wait 0.5");
                 Swing(play, 1, 0.3f);
                 Assert.Equal(BattleManager.GameState.RESULT_WIN, Battle.gameState);
-                play.Do("wait 10");
+                UntilPlay();
                 Assert.Equal(coins + cpu.Coin, ManagerBase<PlayerData>.Instance.Coin);
                 Assert.Equal(BattleManager.GameState.PLAY, Battle.gameState);
                 Assert.Equal("1 Wins", play.Label("Stage/WinCount"));
@@ -56,7 +82,8 @@ namespace Tests
 
                 for (int i = 0; i < 2; i++)
                 {
-                    play.Do("key Q", "wait 6");
+                    play.Do("key Q");
+                    UntilPlay();
                     Assert.NotEqual(CommonConst.Rare.Legendary, CommonConst.SAUSAGE_DATA_LIST[GameMain.player2Sausage].Rare);
                 }
                 play.Do("key Q", "wait 3");
@@ -70,20 +97,6 @@ namespace Tests
             }
         }
 
-        // Player 1 drops to 1 HP and the computer's next swings land until the fight is lost.
-        static void CpuKnocksOut(Play play)
-        {
-            play.Do("key U");
-            for (int i = 0; i < 400 && Battle.gameState == BattleManager.GameState.PLAY; i++)
-            {
-                play.Do("wait 0.05");
-                if (Battle.player2InputManager.state != PlayerInputManager.State.WAIT)
-                {
-                    play.Do("hit 2");
-                }
-            }
-        }
-
         [Fact]
         public void LossOffersOneRetryThatResumesTheDamagedFight()
         {
@@ -94,9 +107,11 @@ namespace Tests
                 play.Do("key Q", "wait 6");
                 data.AddCoin(300);
                 int cpu = GameMain.player2Sausage;
+                AfterCpuSwing();
                 Swing(play, 1, 1.5f);
                 float kept = Battle.player2InputManager.Hp;
-                CpuKnocksOut(play);
+                // Player 1 drops to 1 HP; the computer's next swing lands by itself.
+                play.Do("key U", "wait 4");
                 Assert.Equal(BattleManager.GameState.RESULT_LOSE, Battle.gameState);
                 play.Do("wait 4");
                 string screen = play.Screen();
@@ -178,8 +193,9 @@ namespace Tests
                 Assert.False(Battle.player2InputManager.GetComponent<NpcManager>().enabled);
 
                 Swing(play, 1, 1.5f);
-                play.Do("wait 1.1");
-                Swing(play, 2, 1.5f);
+                play.Do("wait 1.1", "press Player2Input", "wait 1.5", "release Player2Input", "wait 0.1");
+                Assert.Equal(100f, Battle.player1InputManager.Hp);
+                play.Do("hit 2");
                 Assert.Equal(100f, Battle.player2InputManager.Hp);
                 Assert.Equal(100f - 30 - 30 * 15 / 100, Battle.player1InputManager.Hp);
 
@@ -243,7 +259,8 @@ namespace Tests
             }
             using (Play play = StartSingle(12))
             {
-                play.Do("key U", "key Q", "wait 6");
+                play.Do("key U", "key Q");
+                UntilPlay();
                 Assert.Equal(BattleManager.GameState.PLAY, Battle.gameState);
                 Assert.Equal(1 + 2, Battle.player1InputManager.Hp);
             }

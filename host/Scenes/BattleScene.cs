@@ -111,6 +111,7 @@ namespace Host
                     NpcManager npc = input.gameObject.AddComponent<NpcManager>();
                     npc.playerInputManager = manager;
                     npc.enabled = false;
+                    input.gameObject.AddComponent<ComputerContact>();
                     // The log is not played.
                     input.GetComponent<BoxCollider>().enabled = !tutorial;
                 }
