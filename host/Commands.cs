@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
+using PigeonCoopToolkit.Effects.Trails;
 using UnityEngine;
 
 namespace Host
@@ -151,12 +152,26 @@ namespace Host
                 {
                     Engine.Print("  " + path + ": [" + sprite.spriteName + "]" + (sprite.fillAmount < 1f ? " fill " + sprite.fillAmount.ToString("0.##", CultureInfo.InvariantCulture) : string.Empty));
                 }
+                // The 3D side: what renders outside the UI, and a trail while it emits.
+                TrailRenderer_Base trail = obj.GetComponent<TrailRenderer_Base>();
+                if (path.Split('/')[0] != "UI Root" && (obj.GetComponent<Renderer>() != null || (trail != null && trail.Emit)))
+                {
+                    Vector3 at = obj.transform.position;
+                    TankAlwaysForward tank = obj.GetComponent<TankAlwaysForward>();
+                    Engine.Print("  " + path + ": at " + Numbers(at.x, at.y, at.z)
+                        + (tank != null ? " trail material offset " + Numbers(tank.TrailMaterial.mainTextureOffset.x, tank.TrailMaterial.mainTextureOffset.y) : string.Empty));
+                }
                 if (Tappable(obj))
                 {
                     taps.Add(path);
                 }
             }
             Engine.Print("  tap: " + string.Join(", ", taps));
+        }
+
+        static string Numbers(params float[] values)
+        {
+            return "(" + string.Join(", ", values.Select(v => v.ToString("0.##", CultureInfo.InvariantCulture))) + ")";
         }
     }
 }

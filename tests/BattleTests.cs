@@ -66,7 +66,9 @@ namespace Tests
                 Assert.True(Battle.player2InputManager.Power < 3f);
                 Assert.Equal(1, play.Out.Count(line => line.Contains("MAGIC SPELL Distinct Thrust")));
                 Assert.True(play.Printed("Effect: Swing01@16"));
-                Assert.Contains(ManagerBase<EffectPoolManager>.Instance.HitEffect, effect => effect.activeSelf);
+                string screen = play.Screen();
+                Assert.Contains("EffectPool/HitEffect: at", screen);
+                Assert.Contains("/Trail(Clone): at", screen);
 
                 int coins = ManagerBase<PlayerData>.Instance.Coin;
                 play.Do("key E");

@@ -1,4 +1,6 @@
+using System.Globalization;
 using System.Linq;
+using System.Text.RegularExpressions;
 using Host;
 using UnityEngine;
 using Xunit;
@@ -14,9 +16,12 @@ namespace Tests
             return Data.GetSausageKindCount(rare);
         }
 
-        static GameObject[] Shots()
+        // What `show` prints of each 3D object of that name: its position, then any offset.
+        static float[][] Shown(Play play, string name)
         {
-            return Engine.Objects.Where(o => o.GetComponent<TankProjectile>() != null).ToArray();
+            return play.Screen().Split('\n').Where(line => line.StartsWith("  " + name + ": at "))
+                .Select(line => Regex.Matches(line.Substring(line.IndexOf(": at ")), @"-?[\d.]+")
+                    .Select(m => float.Parse(m.Value, CultureInfo.InvariantCulture)).ToArray()).ToArray();
         }
 
         [Fact]
@@ -104,22 +109,21 @@ namespace Tests
         {
             using (Play play = new Play(scene: "TrailDemo"))
             {
-                TankAlwaysForward tank = Object.FindObjectOfType(typeof(TankAlwaysForward)) as TankAlwaysForward;
-                Vector3 start = tank.transform.position;
-                float offset = tank.TrailMaterial.mainTextureOffset.x;
+                float[] start = Assert.Single(Shown(play, "Tank"));
                 play.Do("wait 1");
-                Assert.Equal(start.z + 60 * 0.05f, tank.transform.position.z, 3);
-                Assert.Equal(offset + 60 * 0.01f, tank.TrailMaterial.mainTextureOffset.x, 3);
-                Assert.Equal(start.x, tank.transform.position.x, 3);
+                float[] tank = Assert.Single(Shown(play, "Tank"));
+                Assert.Equal(start[2] + 60 * 0.05f, tank[2], 2);
+                Assert.Equal(start[3] + 60 * 0.01f, tank[3], 2);
+                Assert.Equal(start[0], tank[0]);
 
                 play.Do("key A");
-                Assert.Equal(start.x + 1f, tank.transform.position.x, 3);
+                Assert.Equal(start[0] + 1f, Shown(play, "Tank")[0][0]);
                 foreach (string trail in new[] { "LeftTrack", "RightTrack", "Exhaust" })
                 {
                     Assert.True(play.Printed("Trail: " + trail + " shifted 30 points by (1.00, 0.00, 0.00)"));
                 }
                 play.Do("key D", "key D");
-                Assert.Equal(start.x - 1f, tank.transform.position.x, 3);
+                Assert.Equal(start[0] - 1f, Shown(play, "Tank")[0][0]);
                 Assert.Equal(2, play.Out.Count(line => line.StartsWith("Trail: LeftTrack shifted 30 points by (-1.00,")));
             }
         }
@@ -130,23 +134,21 @@ namespace Tests
             using (Play play = new Play(scene: "TrailDemo"))
             {
                 play.Do("key Space");
-                GameObject shot = Assert.Single(Shots());
-                Transform nozzle = Commands.Find("Tank/Nozzle").transform;
-                Assert.Equal(nozzle.position.z, shot.transform.position.z, 3);
-                Assert.Equal(nozzle.position.y, shot.transform.position.y, 3);
-                float fired = shot.transform.position.z;
+                float[] tank = Shown(play, "Tank")[0];
+                float[] shot = Assert.Single(Shown(play, "Projectile(Clone)"));
+                // Fired from the nozzle, 1 up and 2 ahead of the tank.
+                Assert.Equal(tank[1] + 1f, shot[1]);
+                Assert.Equal(tank[2] + 2f, shot[2], 2);
 
                 play.Do("wait 0.3", "key Space");
-                Assert.Single(Shots());
-                Assert.Equal(fired + 10f * 19 / 60, shot.transform.position.z, 3);
+                Assert.Equal(shot[2] + 10f * 19 / 60, Assert.Single(Shown(play, "Projectile(Clone)"))[2], 2);
 
                 play.Do("wait 1.6");
-                Assert.True(shot);
+                Assert.Single(Shown(play, "Projectile(Clone)"));
                 play.Do("wait 0.2");
-                Assert.False(shot);
-                Assert.Empty(Shots());
+                Assert.Empty(Shown(play, "Projectile(Clone)"));
                 play.Do("key Space");
-                Assert.Single(Shots());
+                Assert.Single(Shown(play, "Projectile(Clone)"));
             }
         }
     }

@@ -123,6 +123,7 @@ namespace Host
             for (int i = 0; i < 5; i++)
             {
                 GameObject effect = Make.Obj("HitEffect", pool, false);
+                effect.AddComponent<Renderer>();
                 effect.AddComponent<EffectController>().endTime = 0.5f;
                 effects.HitEffect.Add(effect);
             }

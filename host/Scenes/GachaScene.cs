@@ -94,6 +94,7 @@ namespace Host
             {
                 gacha.legendaryList[i] = Prefabs.Sausage(CommonConst.SAUSAGE_DATA_LIST[21 + i]);
                 gacha.legendaryList[i].transform.SetParent(gacha.sausageAllObj.transform);
+                gacha.legendaryList[i].transform.localPosition = new Vector3(2f * i - 4f, 0f, 0f);
                 gacha.legendaryExplodeEffect[i] = Make.Obj("Explosion" + (i + 1), gacha.sausageAllObj.transform, false);
             }
             gacha.endingHideObj = new[] { gacha.resultObj, gacha.coinLabel.gameObject, gacha.rateLabel.gameObject, gacha.legendaryAura };

@@ -9,6 +9,7 @@ namespace Host
         public static void Build()
         {
             GameObject tank = Make.Obj("Tank");
+            tank.AddComponent<Renderer>();
             TankAlwaysForward forward = tank.AddComponent<TankAlwaysForward>();
             forward.TrailMaterial = new Material();
             forward.Speed = 0.05f;
@@ -32,6 +33,7 @@ namespace Host
             weapon.Nozzle.localPosition = new Vector3(0f, 1f, 2f);
             // An active asset, so that each shot is awake and flies at once.
             GameObject shell = Make.Obj("Projectile");
+            shell.AddComponent<Renderer>();
             weapon.ProjectilePrefab = shell.AddComponent<TankProjectile>();
             weapon.ProjectilePrefab.Speed = 10f;
             weapon.ProjectilePrefab.Lifetime = 2f;
