@@ -9,6 +9,9 @@ public class HitAttack : MonoBehaviour
 	/// neither side can hit again until it runs out.
 	/// </summary>
 	static float nextHitTime = 0.0f;
+	// The frame whose countdown is done, so the shared cooldown runs down once a frame however
+	// many HitAttacks there are.
+	static int countedFrame = -1;
 	bool isDead;
 	public float maxPower;
 	public float hitIntervalTime = 1.0f;
@@ -30,8 +33,11 @@ public class HitAttack : MonoBehaviour
 	// Update is called once per frame
 	void Update ()
 	{
-		if( nextHitTime > 0.0f )
+		if( nextHitTime > 0.0f && countedFrame != Time.frameCount )
+		{
+			countedFrame = Time.frameCount;
 			nextHitTime -= Time.deltaTime;
+		}
 	}
 
 	void OnCollisionEnter( Collision collision )

@@ -95,10 +95,10 @@ public class SelectItem : MonoBehaviour {
 			playerStatusTran.FindChild("PowerGauge").GetComponent<UISprite>().fillAmount = 0.0f;
 			
 			// One frame passes with the gauges at zero before the panel is shown, so it never
-			// appears with old fill values.
+			// appears with old fill values; an item that left the band in that frame stays hidden.
 			yield return null;
 			
-			playerStatusObj.SetActive(true);
+			playerStatusObj.SetActive(showStatusFlg);
 			
 			while(nowTime <= maxTime && playerStatusObj.activeSelf == true){
 				nowTime += Time.deltaTime;

@@ -187,7 +187,10 @@ namespace Tests
             using (Play play = new Play())
             {
                 ManagerBase<PlayerData>.Instance.AddSausage(12);
-                play.Do("tap Play2P", "wait 1", "center Player1Select/0", "center Player2Select/11", "tap Start", "wait 3");
+                // A sausage centered for a single frame does not keep its status up once passed.
+                play.Do("tap Play2P", "wait 1", "center Player2Select/11", "center Player2Select/0", "wait 0.5");
+                Assert.Null(Commands.Find("Player2Select/11/Status"));
+                play.Do("center Player1Select/0", "center Player2Select/11", "tap Start", "wait 3");
                 Assert.Equal(11, GameMain.player2Sausage);
                 Assert.Equal("Player1", play.Label("Player1Input/Kind"));
                 Assert.Equal("Player2", play.Label("Player2Input/Kind"));
@@ -195,6 +198,9 @@ namespace Tests
                 Assert.False(Battle.player2InputManager.GetComponent<NpcManager>().enabled);
 
                 Swing(play, 1, 1.5f);
+                // Within the 1 s hit cooldown that the two fighters share.
+                Swing(play, 2, 0.6f);
+                Assert.Equal(100f, Battle.player1InputManager.Hp);
                 play.Do("wait 1.1", "press Player2Input", "wait 1.5", "release Player2Input", "wait 0.1");
                 Assert.Equal(100f, Battle.player1InputManager.Hp);
                 play.Do("hit 2");

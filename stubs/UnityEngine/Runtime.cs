@@ -12,6 +12,7 @@ namespace UnityEngine
 
         public static float deltaTime { get { return Engine.Step * scale; } }
         public static float time { get { return (float)now; } }
+        public static int frameCount { get; private set; }
 
         public static float timeScale
         {
@@ -19,7 +20,7 @@ namespace UnityEngine
             set { scale = Math.Max(0f, value); }
         }
 
-        internal static void Advance() { now += deltaTime; }
+        internal static void Advance() { now += deltaTime; frameCount++; }
 
         internal static void Reset()
         {
