@@ -10,7 +10,8 @@ public class AdManager : ManagerBase<AdManager> {
 
 	public override void Init(){
 		// ADG is used only for Japanese on iPhone and Heyzap everywhere else. ShowBanner,
-		// HideBanner and ShowInterstitial test the same condition and must stay in step with it.
+		// HideBanner and ShowInterstitial test the same condition and use ADG only once it is set
+		// up here.
 		if (LocalizationManager.CurrentLanguageCode == "ja" && !isADGInit && Application.platform == RuntimePlatform.IPhonePlayer) {
 			ADGUnitySDK.IOSLocationID = "YOUR_ADG_IOS_LOCATION_ID";
 			ADGUnitySDK.AndroidLocationID = "YOUR_ADG_ANDROID_LOCATION_ID";
@@ -116,6 +117,11 @@ public class AdManager : ManagerBase<AdManager> {
 			Debug.Log("incentivized ad complete");
 		}
 		if ( adState.Equals("incentivized_result_incomplete")) {
+			// Nothing is granted, but the music stopped on "audio_starting" comes back as it does
+			// after a completed video.
+			if (Application.loadedLevelName == "Title" || Application.loadedLevelName == "BuyGold") {
+				ManagerBase<SoundManager>.Instance.PlayBgm("Generic - Armies and Kingdoms (adventure)");
+			}
 			Debug.Log("incentivized ad incomplete");
 		}
 	};
@@ -138,7 +144,7 @@ public class AdManager : ManagerBase<AdManager> {
 	}
 
 	public void ShowBanner() {
-		if (LocalizationManager.CurrentLanguageCode == "ja" && Application.platform == RuntimePlatform.IPhonePlayer) {
+		if (isADGInit && LocalizationManager.CurrentLanguageCode == "ja" && Application.platform == RuntimePlatform.IPhonePlayer) {
 			ADGUnitySDK.showADG();
 		}else{
 			HZBannerShowOptions bannerOptions = new HZBannerShowOptions();
@@ -149,7 +155,7 @@ public class AdManager : ManagerBase<AdManager> {
 
 	//show fullscreen
 	public void ShowInterstitial(){
-		if (LocalizationManager.CurrentLanguageCode == "ja" && Application.platform == RuntimePlatform.IPhonePlayer) {
+		if (isADGInit && LocalizationManager.CurrentLanguageCode == "ja" && Application.platform == RuntimePlatform.IPhonePlayer) {
 			ADGUnitySDK.showInterADG();
 		} else if (HZInterstitialAd.IsAvailable ()) {
 			HZInterstitialAd.Show ();
@@ -157,7 +163,7 @@ public class AdManager : ManagerBase<AdManager> {
 	}
 
 	public void HideBanner() {
-		if (LocalizationManager.CurrentLanguageCode == "ja" && Application.platform == RuntimePlatform.IPhonePlayer) {
+		if (isADGInit && LocalizationManager.CurrentLanguageCode == "ja" && Application.platform == RuntimePlatform.IPhonePlayer) {
 			ADGUnitySDK.hideADG();
 		}else {
 			HZBannerAd.Hide();

@@ -38,6 +38,7 @@ public class PlayerSelectManager : MonoBehaviour {
 	/// </summary>
 	private void SetSausage(Transform parent) {
 		GameObject itemNode = parent.GetChild(0).gameObject;
+		int placed = 0;
 		for(int i = 0; i < CommonConst.SAUSAGE_DATA_LIST.Length; i++) {
 			int sausageNo = CommonConst.SAUSAGE_DATA_LIST[i].No;
 			if(ManagerBase<PlayerData>.Instance.GetSausageCount(sausageNo) > 0) {
@@ -47,9 +48,8 @@ public class PlayerSelectManager : MonoBehaviour {
 				item.name = i.ToString();
 	    		item.transform.parent = parent;
 	    		item.transform.localScale = Vector3.one;
-				// Each item is placed 250 units further along by list index, so gaps remain where
-				// characters are not owned.
-				item.transform.localPosition = new Vector3(0, 250 * i, 0);
+				// Each owned item is placed 250 units after the one before it, so the list has no gaps.
+				item.transform.localPosition = new Vector3(0, 250 * placed++, 0);
 				item.transform.FindChild("Status").gameObject.SetActive(false);
 				item.transform.FindChild("Status/NameLabel").GetComponent<UILabel>().text = CommonConst.SAUSAGE_DATA_LIST[i].Name;
 				GameObject sausage = null;
@@ -123,9 +123,7 @@ public class PlayerSelectManager : MonoBehaviour {
 				playerStatusTran.FindChild("Bar").GetComponent<UISprite>().fillAmount = nowTime / maxTime;
 				playerStatusTran.FindChild("LifeGauge").GetComponent<UISprite>().fillAmount = (float)CommonConst.SAUSAGE_DATA_LIST[sausageNo].MaxHp / 200f * nowTime / maxTime;
 				playerStatusTran.FindChild("SpeedGauge").GetComponent<UISprite>().fillAmount = (float)CommonConst.SAUSAGE_DATA_LIST[sausageNo].PowerChargeSpeed / 200f * nowTime / maxTime;
-				// The second player's power bar uses MaxPower out of 200, while the first player's
-				// uses Attack out of 100.
-				playerStatusTran.FindChild("PowerGauge").GetComponent<UISprite>().fillAmount = (float)CommonConst.SAUSAGE_DATA_LIST[sausageNo].MaxPower / 200f * nowTime / maxTime;
+				playerStatusTran.FindChild("PowerGauge").GetComponent<UISprite>().fillAmount = (float)CommonConst.SAUSAGE_DATA_LIST[sausageNo].Attack / 100f * nowTime / maxTime;
 				yield return null;
 			}
 		}

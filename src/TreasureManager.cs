@@ -43,7 +43,7 @@ public class TreasureManager : MonoBehaviour
         {
             if (ManagerBase<PlayerData>.Instance.Coin < 300)
             {
-                getCoinValue = 300;
+                getCoinValue = 300 - ManagerBase<PlayerData>.Instance.Coin;
             }
             else
             {
