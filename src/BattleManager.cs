@@ -548,7 +548,7 @@ public class BattleManager : ManagerBase<BattleManager>
     /// sausage.
     /// </summary>
     void NpcRandomSelect() {
-        if (GameMain.playMode == PlayMode.BATTLE_300) {
+        if (GameMain.playMode == PlayMode.SINGLE_MODE) {
             List<SausageData> enableSausageList = new List<SausageData> ();
 
 
@@ -639,7 +639,7 @@ public class BattleManager : ManagerBase<BattleManager>
             ManagerBase<SoundManager>.Instance.PlayBgm (nowBgData.Bgm);
         }
 
-        if (GameMain.playMode == PlayMode.BATTLE_300) {
+        if (GameMain.playMode == PlayMode.SINGLE_MODE) {
             tutorial1p.SetActive (true);
             string winCountString = winCount + CommonFunc.GetLocalizeText ("Wins");
             winCountLabel.text = winCountString;
@@ -674,7 +674,7 @@ public class BattleManager : ManagerBase<BattleManager>
         player2NameLabel.text = CommonConst.SAUSAGE_DATA_LIST [GameMain.player2Sausage].Name;
 
         player1KindLabel.text = CommonFunc.GetLocalizeText("Player1");
-        if (GameMain.playMode == PlayMode.BATTLE_300) {
+        if (GameMain.playMode == PlayMode.SINGLE_MODE) {
             player2KindLabel.text = CommonFunc.GetLocalizeText("CPU");
         } else {
             player2KindLabel.text = CommonFunc.GetLocalizeText("Player2");
@@ -798,7 +798,7 @@ public class BattleManager : ManagerBase<BattleManager>
         // sets the first background, and T respawns the opponent as index 9.
         if (Input.GetKeyUp(KeyCode.Q) && ManagerBase<BattleManager>.Instance.gameState == GameState.PLAY)
         {
-            if (GameMain.playMode == PlayMode.BATTLE_300) {
+            if (GameMain.playMode == PlayMode.SINGLE_MODE) {
                 gameState = GameState.RESULT_WIN;
             } else {
                 gameState = GameState.PLAYER_1_WIN;
@@ -806,7 +806,7 @@ public class BattleManager : ManagerBase<BattleManager>
         }
         else if (Input.GetKeyUp(KeyCode.W) && ManagerBase<BattleManager>.Instance.gameState == GameState.PLAY)
         {
-            if (GameMain.playMode == PlayMode.BATTLE_300) {
+            if (GameMain.playMode == PlayMode.SINGLE_MODE) {
                 gameState = GameState.RESULT_LOSE;
             } else {
                 gameState = GameState.PLAYER_2_WIN;

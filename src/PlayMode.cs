@@ -1,11 +1,9 @@
 /// <summary>
-/// プレイモード: the one-player game goes by three names, all one value.
+/// プレイモード
 /// </summary>
 public enum PlayMode
 {
     SINGLE_MODE,
-    BATTLE_300 = SINGLE_MODE,
-    STORY = SINGLE_MODE,
     BATTLE_MODE,
     TUTORIAL,
 }

@@ -238,7 +238,7 @@ public class PlayerInputManager : MonoBehaviour
 			hp = 0;
 			if( playerKind == PlayerKind.PLAYER1 )
 			{
-				if( GameMain.playMode == PlayMode.STORY )
+				if( GameMain.playMode == PlayMode.SINGLE_MODE )
 				{
 					ManagerBase< BattleManager >.Instance.gameState = BattleManager.GameState.RESULT_LOSE;
 				}
@@ -249,7 +249,7 @@ public class PlayerInputManager : MonoBehaviour
 			}
 			else
 			{
-				if( GameMain.playMode == PlayMode.STORY )
+				if( GameMain.playMode == PlayMode.SINGLE_MODE )
 				{
 					ManagerBase< BattleManager >.Instance.gameState = BattleManager.GameState.RESULT_WIN;
 				}
@@ -329,9 +329,9 @@ public class PlayerInputManager : MonoBehaviour
 				power = MaxPower;
 		}
 
-		// The story-mode computer opponent charges every frame without pressing, so its jab or
+		// The single-player computer opponent charges every frame without pressing, so its jab or
 		// swing depends on tapTime when NpcManager calls Action.
-		if( playerKind == PlayerKind.PLAYER2 && GameMain.playMode == PlayMode.STORY )
+		if( playerKind == PlayerKind.PLAYER2 && GameMain.playMode == PlayMode.SINGLE_MODE )
 		{
 			tapTime += Time.deltaTime;
 			chargeValue = Time.deltaTime * PowerChargeSpeed;
@@ -367,8 +367,8 @@ public class PlayerInputManager : MonoBehaviour
 		attack = sausageData.Attack;
 		
 		UISprite hpGauge = GetComponent<UISprite>();
-        // Stretches the gauge anchor for the tutorial log, in the same way as player 1 in story
-        // mode.
+        // Stretches the gauge anchor for the tutorial log, in the same way as player 1 in
+        // single-player mode.
         hpGauge.rightAnchor.absolute = 960;
 
 		hp = sausageData.MaxHp;
@@ -412,7 +412,7 @@ public class PlayerInputManager : MonoBehaviour
 			sausage.transform.FindChild( CommonConst.SAUSAGE_DATA_LIST[GameMain.player1Sausage].HitRigid ).tag = "Player";
 			sausage.transform.FindChild( CommonConst.SAUSAGE_DATA_LIST[GameMain.player1Sausage].HitRigid ).gameObject.AddComponent<HitAttack>();
 			
-			if( GameMain.playMode == PlayMode.STORY )
+			if( GameMain.playMode == PlayMode.SINGLE_MODE )
 			{
 				UISprite hpGauge = GetComponent<UISprite>();
 				hpGauge.rightAnchor.absolute = 960;
@@ -435,7 +435,7 @@ public class PlayerInputManager : MonoBehaviour
 			sausage.transform.FindChild( CommonConst.SAUSAGE_DATA_LIST[GameMain.player2Sausage].HitRigid ).tag = "Player2";
 			sausage.transform.FindChild( CommonConst.SAUSAGE_DATA_LIST[GameMain.player2Sausage].HitRigid ).gameObject.AddComponent<HitAttack>();
 			
-			if( GameMain.playMode == PlayMode.STORY )
+			if( GameMain.playMode == PlayMode.SINGLE_MODE )
 			{
 				GetComponent<BoxCollider>().enabled = false;
 				GetComponent<NpcManager>().enabled = true;
@@ -459,9 +459,9 @@ public class PlayerInputManager : MonoBehaviour
 		trail.SetActive( true );
 		trailManager = trail.GetComponent< TrailManager >( );
 		
-		// In story mode, player 1 keeps Hp from the previous win. Every other case starts at its
-		// full maxHp, the NPC's scaled one included.
-		if( playerKind != PlayerKind.PLAYER1 || GameMain.playMode != PlayMode.STORY || ManagerBase< BattleManager >.Instance.WinCount == 0 )
+		// In single-player mode, player 1 keeps Hp from the previous win. Every other case starts at
+		// its full maxHp, the NPC's scaled one included.
+		if( playerKind != PlayerKind.PLAYER1 || GameMain.playMode != PlayMode.SINGLE_MODE || ManagerBase< BattleManager >.Instance.WinCount == 0 )
 		{
 			hp = maxHp;
 		}
