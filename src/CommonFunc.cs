@@ -1,7 +1,5 @@
 using System.Collections;
 using UnityEngine;
-using Sausage = SausageData;
-using CommonResource = CommonConst;
 using System;
 using System.IO;
 
@@ -115,18 +113,18 @@ public class CommonFunc : MonoBehaviour
     /// </summary>
     /// <param name="sausageData"></param>
     /// <returns></returns>
-    public static string GetSkillText(Sausage sausageData)
+    public static string GetSkillText(SausageData sausageData)
     {
         string text = string.Empty;
         if (sausageData.ConditionType > 0)
         {
             // 進化条件
-            text = string.Format(GetLocalizeText(CommonResource.LOCALIZE_CONDITION_TYPE[sausageData.ConditionType]), sausageData.ConditionValue);
+            text = string.Format(GetLocalizeText(CommonConst.LOCALIZE_CONDITION_TYPE[sausageData.ConditionType]), sausageData.ConditionValue);
         }
         if (sausageData.SkillType > 0)
         {
             // 進化後効果
-            text += string.Format(GetLocalizeText(CommonResource.LOCALIZE_SKILL_TYPE[sausageData.SkillType]), sausageData.SkillValue);
+            text += string.Format(GetLocalizeText(CommonConst.LOCALIZE_SKILL_TYPE[sausageData.SkillType]), sausageData.SkillValue);
         }
 
         return text;

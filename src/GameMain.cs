@@ -1,4 +1,3 @@
-using CommonResource = CommonConst;
 using UnityEngine;
 using UnityEngine.UI;
 

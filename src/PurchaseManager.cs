@@ -1,5 +1,3 @@
-using Sausage = SausageData;
-
 using System;
 using UnityEngine;
 using UnityEngine.Purchasing;
