@@ -423,7 +423,7 @@ public class BattleManager : ManagerBase<BattleManager>
         }
 
         // The gacha button is shown greyed and can't be pressed below 300 coins.
-        if (ManagerBase<PlayerData>.Instance.Coin < 300) {
+        if (ManagerBase<PlayerData>.Instance.Coin < CommonConst.PLAY_GACHA_COIN) {
 
             gameOverObj.transform.FindChild ("GoGacha").gameObject.SetActive (true);
 
@@ -555,7 +555,7 @@ public class BattleManager : ManagerBase<BattleManager>
             // Every fifth fight is a boss fight: winCount 4 picks fight 5, winCount 9 picks fight
             // 10. Boss fights draw only from Legendary sausages, other fights only from
             // rarer-than-nothing-below-Legendary ones. An empty list would throw on indexing.
-            if ((winCount + 1) % 5 == 0) {
+            if ((winCount + 1) % CommonConst.BOSS_BATTLE_COUNT == 0) {
                 isBoss = true;
                 for (int i = 0; i < CommonConst.SAUSAGE_DATA_LIST.Length; i++) {
                     if (CommonConst.SAUSAGE_DATA_LIST [i].Rare == CommonConst.Rare.Legendary) {
@@ -587,7 +587,7 @@ public class BattleManager : ManagerBase<BattleManager>
         List<BgData> enableBgDataList = new List<BgData> ();
 
 
-        if ((winCount + 1) % 5 == 0) {
+        if ((winCount + 1) % CommonConst.BOSS_BATTLE_COUNT == 0) {
             SetBg (CommonConst.BG_DATA_BOSS_LIST [UnityEngine.Random.Range (0, CommonConst.BG_DATA_BOSS_LIST.Length)]);
         } else {
             for (int i = 0; i < CommonConst.BG_DATA_LIST.Length; i++) {
@@ -622,10 +622,10 @@ public class BattleManager : ManagerBase<BattleManager>
     /// The gauge fills over four wins and empties on the boss: 1→0.25, 2→0.5, 4→1.0, 5→0.
     /// </summary>
     void UpdateBossGauge() {
-        if (winCount % 5 == 0) {
+        if (winCount % CommonConst.BOSS_BATTLE_COUNT == 0) {
             bossGauge.fillAmount = 0.0f;
         } else {
-            bossGauge.fillAmount = (winCount % 5) / 4.0f;
+            bossGauge.fillAmount = (winCount % CommonConst.BOSS_BATTLE_COUNT) / 4.0f;
         }
     }
 

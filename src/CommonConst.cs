@@ -75,9 +75,9 @@ public class CommonConst {
 
     // constant
     public const int MAX_HP = 200;
-    public const int MAX_SEED = 200;
+    public const int MAX_SPEED = 200;
     public const int MAX_POWER = 200;
-    public const int MAX_ATTACk = 100;
+    public const int MAX_ATTACK = 100;
     public const int PLAY_GACHA_COIN = 300;
     public const int BOSS_BATTLE_COUNT = 5;
     public const int REWARD_MOVIE_GOLD = 100;

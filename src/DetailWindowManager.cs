@@ -122,9 +122,9 @@ public class DetailWindowManager : MonoBehaviour
             }
             // The bars fill linearly over 0.4 s; full is 200 for hp and speed and 100 for attack,
             // so hp 100 ends at 0.5.
-            life.fillAmount = CommonConst.SAUSAGE_DATA_LIST[sausageNo].MaxHp / 200f * nowTime / maxTime;
-            speed.fillAmount = CommonConst.SAUSAGE_DATA_LIST[sausageNo].PowerChargeSpeed / 200f * nowTime / maxTime;
-            power.fillAmount = CommonConst.SAUSAGE_DATA_LIST[sausageNo].Attack / 100f * nowTime / maxTime;
+            life.fillAmount = CommonConst.SAUSAGE_DATA_LIST[sausageNo].MaxHp / CommonConst.MAX_HP * nowTime / maxTime;
+            speed.fillAmount = CommonConst.SAUSAGE_DATA_LIST[sausageNo].PowerChargeSpeed / CommonConst.MAX_SPEED * nowTime / maxTime;
+            power.fillAmount = CommonConst.SAUSAGE_DATA_LIST[sausageNo].Attack / CommonConst.MAX_ATTACK * nowTime / maxTime;
             yield return null;
         }
     }

@@ -228,7 +228,7 @@ public class GachaManager : ManagerBase<GachaManager> {
 			PlayGachaClick();
 		} else {
 			// A draw costs 300 coins; the button is shown only when the player can pay.
-			if (ManagerBase<PlayerData>.Instance.Coin >= 300) {
+			if (ManagerBase<PlayerData>.Instance.Coin >= CommonConst.PLAY_GACHA_COIN) {
 				playGachaBtn.SetActive(true);
 			} else {
 				playGachaBtn.SetActive(false);
@@ -297,7 +297,7 @@ public class GachaManager : ManagerBase<GachaManager> {
 		if(GameMain.sausageGachaGetNo == -1) {
 			// Shows the balance after payment at once; the coins are actually taken later in
 			// ResultAnim.
-			coinLabel.text = (ManagerBase<PlayerData>.Instance.Coin - 300).ToString();
+			coinLabel.text = (ManagerBase<PlayerData>.Instance.Coin - CommonConst.PLAY_GACHA_COIN).ToString();
 		}
 		// A second draw removes the previous character and sends Reset to the animators so the
 		// sequence can play again.
@@ -388,7 +388,7 @@ public class GachaManager : ManagerBase<GachaManager> {
 		// Coins are taken only for a paid draw: not a fixed reveal, and not during the credit
 		// roll.
 		if(!GameMain.isCreditRoll && GameMain.sausageGachaGetNo == -1) {
-			ManagerBase<PlayerData>.Instance.UseCoin(300);
+			ManagerBase<PlayerData>.Instance.UseCoin(CommonConst.PLAY_GACHA_COIN);
 		}
 		coinLabel.text = ManagerBase<PlayerData>.Instance.Coin.ToString();
 		StartCoroutine(ShowSausageStatusAnim());
@@ -443,9 +443,9 @@ public class GachaManager : ManagerBase<GachaManager> {
 			}
 			// The bars fill over 0.4 s; life and speed are scaled against 200 and attack against
 			// 100.
-			life.fillAmount = (float)result.MaxHp / 200f * nowTime / maxTime;
-			speed.fillAmount = (float)result.PowerChargeSpeed / 200f * nowTime / maxTime;
-			power.fillAmount = (float)result.Attack / 100f * nowTime / maxTime;
+			life.fillAmount = result.MaxHp / CommonConst.MAX_HP * nowTime / maxTime;
+			speed.fillAmount = result.PowerChargeSpeed / CommonConst.MAX_SPEED * nowTime / maxTime;
+			power.fillAmount = result.Attack / CommonConst.MAX_ATTACK * nowTime / maxTime;
 			yield return null;
 		}
 		if(result.Rare == CommonConst.Rare.Common) {
@@ -472,7 +472,7 @@ public class GachaManager : ManagerBase<GachaManager> {
 			StartCoroutine(Ending());
 			Analytics.CustomEvent("Ending", null);
 		} else {
-			if(ManagerBase<PlayerData>.Instance.Coin >= 300) {
+			if(ManagerBase<PlayerData>.Instance.Coin >= CommonConst.PLAY_GACHA_COIN) {
 				playGachaBtn.SetActive(true);
 			} else {
 				playGachaBtn.SetActive(false);

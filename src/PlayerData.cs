@@ -171,7 +171,7 @@ public class PlayerData : ManagerBase<PlayerData>
 
     public void GetMovieCoin()
     {
-        PlayerData.Instance.AddCoin(100);
+        PlayerData.Instance.AddCoin(CommonConst.REWARD_MOVIE_GOLD);
         DateTime time = DateTime.Now;
         nextMovieTime = time.AddHours(COIN_MOVIE_INTERVAL);
         string strTime = nextMovieTime.ToString(DATE_FORMAT);

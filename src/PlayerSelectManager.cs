@@ -94,9 +94,9 @@ public class PlayerSelectManager : MonoBehaviour {
 					nowTime = maxTime;
 				}
 				playerStatusTran.FindChild("Bar").GetComponent<UISprite>().fillAmount = nowTime / maxTime;
-				playerStatusTran.FindChild("LifeGauge").GetComponent<UISprite>().fillAmount = (float)CommonConst.SAUSAGE_DATA_LIST[sausageNo].MaxHp / 200f * nowTime / maxTime;
-				playerStatusTran.FindChild("SpeedGauge").GetComponent<UISprite>().fillAmount = (float)CommonConst.SAUSAGE_DATA_LIST[sausageNo].PowerChargeSpeed / 200f * nowTime / maxTime;
-				playerStatusTran.FindChild("PowerGauge").GetComponent<UISprite>().fillAmount = (float)CommonConst.SAUSAGE_DATA_LIST[sausageNo].Attack / 100f * nowTime / maxTime;
+				playerStatusTran.FindChild("LifeGauge").GetComponent<UISprite>().fillAmount = CommonConst.SAUSAGE_DATA_LIST[sausageNo].MaxHp / CommonConst.MAX_HP * nowTime / maxTime;
+				playerStatusTran.FindChild("SpeedGauge").GetComponent<UISprite>().fillAmount = CommonConst.SAUSAGE_DATA_LIST[sausageNo].PowerChargeSpeed / CommonConst.MAX_SPEED * nowTime / maxTime;
+				playerStatusTran.FindChild("PowerGauge").GetComponent<UISprite>().fillAmount = CommonConst.SAUSAGE_DATA_LIST[sausageNo].Attack / CommonConst.MAX_ATTACK * nowTime / maxTime;
 				yield return null;
 			}
 		}
@@ -121,9 +121,9 @@ public class PlayerSelectManager : MonoBehaviour {
 					nowTime = maxTime;
 				}
 				playerStatusTran.FindChild("Bar").GetComponent<UISprite>().fillAmount = nowTime / maxTime;
-				playerStatusTran.FindChild("LifeGauge").GetComponent<UISprite>().fillAmount = (float)CommonConst.SAUSAGE_DATA_LIST[sausageNo].MaxHp / 200f * nowTime / maxTime;
-				playerStatusTran.FindChild("SpeedGauge").GetComponent<UISprite>().fillAmount = (float)CommonConst.SAUSAGE_DATA_LIST[sausageNo].PowerChargeSpeed / 200f * nowTime / maxTime;
-				playerStatusTran.FindChild("PowerGauge").GetComponent<UISprite>().fillAmount = (float)CommonConst.SAUSAGE_DATA_LIST[sausageNo].Attack / 100f * nowTime / maxTime;
+				playerStatusTran.FindChild("LifeGauge").GetComponent<UISprite>().fillAmount = CommonConst.SAUSAGE_DATA_LIST[sausageNo].MaxHp / CommonConst.MAX_HP * nowTime / maxTime;
+				playerStatusTran.FindChild("SpeedGauge").GetComponent<UISprite>().fillAmount = CommonConst.SAUSAGE_DATA_LIST[sausageNo].PowerChargeSpeed / CommonConst.MAX_SPEED * nowTime / maxTime;
+				playerStatusTran.FindChild("PowerGauge").GetComponent<UISprite>().fillAmount = CommonConst.SAUSAGE_DATA_LIST[sausageNo].Attack / CommonConst.MAX_ATTACK * nowTime / maxTime;
 				yield return null;
 			}
 		}

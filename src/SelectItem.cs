@@ -110,9 +110,9 @@ public class SelectItem : MonoBehaviour {
 				playerStatusTran.FindChild("Bar").GetComponent<UISprite>().fillAmount = nowTime/maxTime;
 				// Life and speed are drawn against a full gauge of 200, attack against 100; MaxHp
 				// 150 fills the life gauge to 0.75.
-				playerStatusTran.FindChild("LifeGauge").GetComponent<UISprite>().fillAmount = ((float)CommonConst.SAUSAGE_DATA_LIST[sausageNo].MaxHp/200.0f)*(nowTime/maxTime);
-				playerStatusTran.FindChild("SpeedGauge").GetComponent<UISprite>().fillAmount = ((float)CommonConst.SAUSAGE_DATA_LIST[sausageNo].PowerChargeSpeed/200.0f)*(nowTime/maxTime);
-				playerStatusTran.FindChild("PowerGauge").GetComponent<UISprite>().fillAmount = ((float)CommonConst.SAUSAGE_DATA_LIST[sausageNo].Attack/100.0f)*(nowTime/maxTime);
+				playerStatusTran.FindChild("LifeGauge").GetComponent<UISprite>().fillAmount = (CommonConst.SAUSAGE_DATA_LIST[sausageNo].MaxHp/CommonConst.MAX_HP)*(nowTime/maxTime);
+				playerStatusTran.FindChild("SpeedGauge").GetComponent<UISprite>().fillAmount = (CommonConst.SAUSAGE_DATA_LIST[sausageNo].PowerChargeSpeed/CommonConst.MAX_SPEED)*(nowTime/maxTime);
+				playerStatusTran.FindChild("PowerGauge").GetComponent<UISprite>().fillAmount = (CommonConst.SAUSAGE_DATA_LIST[sausageNo].Attack/CommonConst.MAX_ATTACK)*(nowTime/maxTime);
 				yield return null;
 			}
 		}

@@ -23,7 +23,7 @@ public class TitleManager : MonoBehaviour {
 	
 	//初期処理
 	private void Awake(){
-		versionLabel.text = "ver.1.0.2";
+		versionLabel.text = "ver." + CommonConst.APP_VERSION;
 		
 		StartCoroutine(SausageAnim());
 		
@@ -61,7 +61,7 @@ public class TitleManager : MonoBehaviour {
 		}
 		
 		// The gacha needs at least 300 coins.
-		if(ManagerBase<PlayerData>.Instance.Coin < 300 || ManagerBase<PlayerData>.Instance.IsTutorial == 1){
+		if(ManagerBase<PlayerData>.Instance.Coin < CommonConst.PLAY_GACHA_COIN || ManagerBase<PlayerData>.Instance.IsTutorial == 1){
 			sausageGachaSprite.spriteName = "sausage_g_icon_g";
 			sausageGachaSprite.gameObject.GetComponent<BoxCollider>().enabled = false;
 		}else{
@@ -192,7 +192,7 @@ public class TitleManager : MonoBehaviour {
 			movieSprite.gameObject.GetComponent<BoxCollider>().enabled = true;
 		}
 		
-		if(ManagerBase<PlayerData>.Instance.Coin < 300 || ManagerBase<PlayerData>.Instance.IsTutorial == 1){
+		if(ManagerBase<PlayerData>.Instance.Coin < CommonConst.PLAY_GACHA_COIN || ManagerBase<PlayerData>.Instance.IsTutorial == 1){
 			sausageGachaSprite.spriteName = "sausage_g_icon_g";
 			sausageGachaSprite.gameObject.GetComponent<BoxCollider>().enabled = false;
 		}else{

@@ -41,9 +41,9 @@ public class TreasureManager : MonoBehaviour
         // so the player can afford the first draw.
         if (ManagerBase<PlayerData>.Instance.IsTutorial == 1)
         {
-            if (ManagerBase<PlayerData>.Instance.Coin < 300)
+            if (ManagerBase<PlayerData>.Instance.Coin < CommonConst.PLAY_GACHA_COIN)
             {
-                getCoinValue = 300 - ManagerBase<PlayerData>.Instance.Coin;
+                getCoinValue = CommonConst.PLAY_GACHA_COIN - ManagerBase<PlayerData>.Instance.Coin;
             }
             else
             {
@@ -80,7 +80,7 @@ public class TreasureManager : MonoBehaviour
         coinLabel.text = ManagerBase<PlayerData>.Instance.Coin.ToString();
 
         //コインが300以上ならガチャへ飛ばせるボタン表示
-        if (ManagerBase<PlayerData>.Instance.Coin >= 300)
+        if (ManagerBase<PlayerData>.Instance.Coin >= CommonConst.PLAY_GACHA_COIN)
         {
             //１回はタイトルへ戻すのでここでハンドを消す。
             if (ManagerBase<PlayerData>.Instance.IsTutorial != 1)
