@@ -117,7 +117,7 @@ public class CollectionManager : MonoBehaviour
         //サンドイッチデータの数分回る。
         for (int i = 0; i < CommonConst.SAUSAGE_DATA_LIST.Length; i++)
         {
-            GameObject g = (GameObject)Instantiate(template);
+            GameObject g = Instantiate(template);
             // The cell name is the list index; SelectSausage parses it back, so it must stay
             // numeric.
             g.name = i.ToString();

@@ -137,9 +137,9 @@ public class CommonFunc : MonoBehaviour
     /// <returns></returns>
     public static string GetTimeString(int time)
     {
-        int hour = (int)Mathf.Floor((int)(time / 60 / 60));
-        int min = (int)((int)((time % (60 * 60)) / 60));
-        int sec = (int)(time % 60);
+        int hour = time / 60 / 60;
+        int min = (time % (60 * 60)) / 60;
+        int sec = time % 60;
         return string.Format("{0:d2}", hour) + ":" + string.Format("{0:d2}", min) + ":" + string.Format("{0:d2}", sec);
     }
 }

@@ -513,8 +513,7 @@ public class GachaManager : ManagerBase<GachaManager> {
 		sausage.transform.localPosition = Vector3.zero;
 		// Moves the mesh to layer 0, the default layer.
 		sausage.transform.FindChild(result.Mesh).gameObject.layer = 0;
-		int zoomInAnim = 0;
-		zoomInAnim = Animator.StringToHash("Base Layer.ZoomIn");
+		int zoomInAnim = Animator.StringToHash("Base Layer.ZoomIn");
 		bool flg = true;
 		// Waits for the camera's ZoomIn state to finish; the character is made visible after the
 		// first frame of waiting.

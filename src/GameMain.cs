@@ -44,8 +44,7 @@ public class GameMain : MonoBehaviour
             {
                 // 初期値はエンドレスモード
                 GameMode mode = GameMode.ENDRESS;
-                int val = (int)mode;
-                PlayerPrefs.SetInt("GameMode", val);
+                PlayerPrefs.SetInt("GameMode", (int)mode);
 
                 gameMode = mode;
             }

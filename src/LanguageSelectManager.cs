@@ -14,7 +14,7 @@ public class LanguageSelectManager : MonoBehaviour {
 			if(i == 0){
 				obj = template;
 			}else{
-				obj = Instantiate(template) as GameObject;
+				obj = Instantiate(template);
 			}
 			
 			obj.transform.parent = scrollTran;

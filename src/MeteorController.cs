@@ -17,7 +17,7 @@ public class MeteorController : MonoBehaviour {
 	private IEnumerator FallMeteor() {
 		while(gameObject.activeSelf) {
 			Vector3 hit = new Vector3(Random.Range(-30f, 30f), -10f, Random.Range(80f, 100f));
-			GameObject projectile = Instantiate(projectiles[0], Vector3.zero, Quaternion.identity) as GameObject;
+			GameObject projectile = Instantiate(projectiles[0], Vector3.zero, Quaternion.identity);
 			projectile.transform.parent = transform;
 			projectile.transform.localPosition = new Vector3(Random.Range(-40f, 40f), 0f, 0f);
 			projectile.transform.LookAt(hit);

@@ -180,20 +180,14 @@ public class PlayerData : ManagerBase<PlayerData>
 
     public int GetNextTreasureTime()
     {
-        int result = 0;
         // Negative once the time has passed, so callers can treat a value of zero or less as
         // ready; the sentinel year 2000 always reads as ready.
-        result = (int)(nextGetTreasureTime - DateTime.Now).TotalSeconds;
-
-        return result;
+        return (int)(nextGetTreasureTime - DateTime.Now).TotalSeconds;
     }
 
     public int GetNextMovieTime()
     {
-        int result = 0;
-        result = (int)(nextMovieTime - DateTime.Now).TotalSeconds;
-
-        return result;
+        return (int)(nextMovieTime - DateTime.Now).TotalSeconds;
     }
 
     public void ResetTreasureTime()

@@ -387,7 +387,7 @@ public class PlayerInputManager : MonoBehaviour
 			return;
 		}
 
-		playerObj = (GameObject)Instantiate( player, playerPosition, player.transform.rotation );
+		playerObj = Instantiate( player, playerPosition, player.transform.rotation );
 		hand = playerObj.transform.GetChild( 0 ).GetComponent( typeof( Animator ) ) as Animator;
 		
 		sausage = null;

@@ -42,7 +42,7 @@ public class PlayerSelectManager : MonoBehaviour {
 		for(int i = 0; i < CommonConst.SAUSAGE_DATA_LIST.Length; i++) {
 			int sausageNo = CommonConst.SAUSAGE_DATA_LIST[i].No;
 			if(ManagerBase<PlayerData>.Instance.GetSausageCount(sausageNo) > 0) {
-				GameObject item = Instantiate(itemNode) as GameObject;
+				GameObject item = Instantiate(itemNode);
 				// The item is named after the list index; UpdatePageController parses this name
 				// back as the selected character.
 				item.name = i.ToString();
@@ -72,9 +72,7 @@ public class PlayerSelectManager : MonoBehaviour {
 		itemNode.SetActive(false);
 	}
 
-	private IEnumerator ShowPlayer1StatusAnim(Transform statusTran, int no) {
-		int sausageNo = no;
-		Transform playerStatusTran = statusTran;
+	private IEnumerator ShowPlayer1StatusAnim(Transform playerStatusTran, int sausageNo) {
 		GameObject playerStatusObj = playerStatusTran.gameObject;
 		float nowTime = 0f;
 		float maxTime = 0.4f;
@@ -102,9 +100,7 @@ public class PlayerSelectManager : MonoBehaviour {
 		}
 	}
 
-	private IEnumerator ShowPlayer2StatusAnim(Transform statusTran, int no) {
-		int sausageNo = no;
-		Transform playerStatusTran = statusTran;
+	private IEnumerator ShowPlayer2StatusAnim(Transform playerStatusTran, int sausageNo) {
 		GameObject playerStatusObj = playerStatusTran.gameObject;
 		float nowTime = 0f;
 		float maxTime = 0.4f;

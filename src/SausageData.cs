@@ -131,17 +131,15 @@ public class SausageData
         // as an unnamed enum value rather than rejected.
         this.rare = (CommonConst.Rare)rare;
         this.name = name;
-        // The casts to int on already-int arguments change nothing; the value is widened to float
-        // on assignment.
-        this.maxHp = (int)maxHp;
+        this.maxHp = maxHp;
         this.maxPower = 100f;
-        this.attack = (int)attack;
+        this.attack = attack;
         this.powerChargeSpeed = powerChargeSpeed;
         this.attack1MoveValue = attack1MoveValue;
         this.attack2MoveValue = attack2MoveValue;
         this.npcHpRate = npcHpRate;
         this.npcAttackRate = npcAttackRate;
-        this.coin = (int)coin;
+        this.coin = coin;
         this.spring = spring;
         this.hitSe1 = hitSe1;
         this.hitSe2 = hitSe2;
