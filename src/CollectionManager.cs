@@ -102,10 +102,10 @@ public class CollectionManager : MonoBehaviour
         blur.enabled = false;
 
         //ISausageデータからサンドイッチを生成
-        commonCount = ManagerBase<PlayerData>.Instance.GetSausageKindCount(CommonConst.Rare.Common);
-        rareCount = ManagerBase<PlayerData>.Instance.GetSausageKindCount(CommonConst.Rare.Rare);
-        epicCount = ManagerBase<PlayerData>.Instance.GetSausageKindCount(CommonConst.Rare.Epic);
-        legendaryCount = ManagerBase<PlayerData>.Instance.GetSausageKindCount(CommonConst.Rare.Legendary);
+        commonCount = ManagerBase<PlayerData>.Instance.GetSausageCountByRare(CommonConst.Rare.Common);
+        rareCount = ManagerBase<PlayerData>.Instance.GetSausageCountByRare(CommonConst.Rare.Rare);
+        epicCount = ManagerBase<PlayerData>.Instance.GetSausageCountByRare(CommonConst.Rare.Epic);
+        legendaryCount = ManagerBase<PlayerData>.Instance.GetSausageCountByRare(CommonConst.Rare.Legendary);
 
         commonCountLabel.text = "x" + commonCount;
         rareCountLabel.text = "x" + rareCount;

@@ -14,8 +14,8 @@ using UnityEngine.Analytics;
 public class GachaManager : ManagerBase<GachaManager> {
 
 	/// <summary>
-	/// Percentage points added to the rare rate for each distinct common character owned; 20 owned
-	/// gives 10 + 0.5 * 20 = 20%.
+	/// Percentage points added to the rare rate for each common copy owned; 20 owned gives
+	/// 10 + 0.5 * 20 = 20%.
 	/// </summary>
 	private const float RARE_UP_RATE = 0.5f;
 
@@ -27,8 +27,7 @@ public class GachaManager : ManagerBase<GachaManager> {
 	private const float MAX_RARE_RATE = 30f;
 
 	/// <summary>
-	/// Upper bound in percent for the epic rate; it also serves as the factor 10 that rounds rates
-	/// up to one decimal place.
+	/// Upper bound in percent for the epic rate.
 	/// </summary>
 	private const float MAX_EPIC_RATE = 10f;
 	#region インスペクタで設定する変数
@@ -246,37 +245,36 @@ public class GachaManager : ManagerBase<GachaManager> {
     }
 		
 	/// <summary>
-	/// Recomputes the rare and epic odds from the distinct commons owned, rounds them up to 0.1%,
+	/// Recomputes the rare and epic odds from the common copies owned, rounds them up to 0.1%,
 	/// and gives the remainder to common.
 	/// </summary>
 	public void UpdateGachaRate() {
 		rareRate = DEFAULT_GACHA_RATE[1];
 		epicRate = DEFAULT_GACHA_RATE[2];
-		// Commonで既に持っている種類数
-		int sausageKind = ManagerBase<PlayerData>.Instance.GetSausageKindCount(CommonConst.Rare.Common);
-		rareRate += RARE_UP_RATE * sausageKind;
+		// Commonで既に持っている数
+		int commonCount = ManagerBase<PlayerData>.Instance.GetSausageCountByRare(CommonConst.Rare.Common);
+		rareRate += RARE_UP_RATE * commonCount;
 		// Example: 45 commons give 10 + 22.5 = 32.5, clamped to 30, so rare stays at 30.0%.
-		rareRate = Mathf.CeilToInt(Mathf.Clamp(rareRate, 0f, MAX_RARE_RATE) * MAX_EPIC_RATE) / MAX_EPIC_RATE;
+		rareRate = Mathf.CeilToInt(Mathf.Clamp(rareRate, 0f, MAX_RARE_RATE) * 10f) / 10f;
 
-		epicRate += EPIC_UP_RATE * sausageKind;
+		epicRate += EPIC_UP_RATE * commonCount;
 		// Epic with 45 commons: 5 + 13.5 = 18.5, clamped to 10.0%.
-		epicRate = Mathf.CeilToInt(Mathf.Clamp(epicRate, 0f, MAX_EPIC_RATE) * MAX_EPIC_RATE) / MAX_EPIC_RATE;
+		epicRate = Mathf.CeilToInt(Mathf.Clamp(epicRate, 0f, MAX_EPIC_RATE) * 10f) / 10f;
 
 		// Common takes whatever is left, so the three shown rates always add up to 100.
 		commonRate = 100f - rareRate - epicRate;
 		// After a common draw, the odds are compared with those for one fewer owned common so the
-		// screen can show the increase; a repeat common leaves the count unchanged and still shows
-		// a gain.
+		// screen can show the increase.
 		if(result != null && result.Rare == CommonConst.Rare.Common) {
 			//前回のレアと今回のレアを比較して上がった数を求める
-			float calRareRate = DEFAULT_GACHA_RATE[1] + RARE_UP_RATE * (sausageKind - 1);
-			float calEpicRate = DEFAULT_GACHA_RATE[2] + EPIC_UP_RATE * (sausageKind - 1);
+			float calRareRate = DEFAULT_GACHA_RATE[1] + RARE_UP_RATE * (commonCount - 1);
+			float calEpicRate = DEFAULT_GACHA_RATE[2] + EPIC_UP_RATE * (commonCount - 1);
 			calRareRate = Mathf.Clamp(calRareRate, 0f, MAX_RARE_RATE);
 			calEpicRate = Mathf.Clamp(calEpicRate, 0f, MAX_EPIC_RATE);
 			// Example with 4 commons: rare 12.0 against 11.5 gives +0.5; epic 6.2 against 5.9
 			// gives +0.3, after rounding up.
-			upRareRateValue = Mathf.CeilToInt((rareRate - calRareRate) * MAX_EPIC_RATE) / MAX_EPIC_RATE;
-			upEpicRateValue = Mathf.CeilToInt((epicRate - calEpicRate) * MAX_EPIC_RATE) / MAX_EPIC_RATE;
+			upRareRateValue = Mathf.CeilToInt((rareRate - calRareRate) * 10f) / 10f;
+			upEpicRateValue = Mathf.CeilToInt((epicRate - calEpicRate) * 10f) / 10f;
 		}
 		rateLabel.text = CommonFunc.GetLocalizeText("Common") + commonRate + "% " + CommonFunc.GetLocalizeText("Rare") + rareRate + "% " + CommonFunc.GetLocalizeText("Epic") + epicRate + "%";
 	}

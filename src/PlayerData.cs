@@ -354,7 +354,7 @@ public class PlayerData : ManagerBase<PlayerData>
         }
     }
 
-    public int GetSausageKindCount(CommonConst.Rare rare)
+    public int GetSausageCountByRare(CommonConst.Rare rare)
     {
         int result = 0;
         for (int i = 0; i < CommonConst.SAUSAGE_DATA_LIST.Length; i++)

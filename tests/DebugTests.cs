@@ -13,7 +13,7 @@ namespace Tests
 
         static int Owned(CommonConst.Rare rare)
         {
-            return Data.GetSausageKindCount(rare);
+            return Data.GetSausageCountByRare(rare);
         }
 
         // What `show` prints of each 3D object of that name: its position, then any offset.
