@@ -5,7 +5,7 @@ using Heyzap;
 public class AdManager : ManagerBase<AdManager> {
 	private bool isInitFinished = false;
 	private bool isADGInit = false;
-	private bool isHayzapInit = false;
+	private bool isHeyzapInit = false;
 	private static bool rewardIsReplay;
 
 	public override void Init(){
@@ -40,12 +40,12 @@ public class AdManager : ManagerBase<AdManager> {
 			Debug.Log("ADG init finished");
 		}
 
-		if (!isHayzapInit) {
+		if (!isHeyzapInit) {
 			HeyzapAds.Start("YOUR_HEYZAP_PUBLISHER_ID", HeyzapAds.FLAG_NO_OPTIONS);
 			HZIncentivizedAd.Fetch ();
 			HZIncentivizedAd.SetDisplayListener(listener);
-			isHayzapInit = true;
-			Debug.Log ("Hayzap init finished");
+			isHeyzapInit = true;
+			Debug.Log ("Heyzap init finished");
 
 			HZInterstitialAd.Fetch ();
 		}
@@ -176,7 +176,7 @@ public class AdManager : ManagerBase<AdManager> {
 
 		// Clears the flags so a later Init starts both SDKs again.
 		isInitFinished = false;
-		isHayzapInit = false;
+		isHeyzapInit = false;
 		isADGInit = false;
 	}
 
